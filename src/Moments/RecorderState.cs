@@ -1,0 +1,10 @@
+namespace Moments
+{
+    /// State of the state machine.
+    public enum RecorderState
+    {
+        Recording,
+        Paused,
+        PreProcessing
+    }
+}
