@@ -22,6 +22,7 @@ public class GameScene
     public UILevelManager levelSelect;
     public UIAudioManager audioManager;
     public MusicManager music;
+    public UILevels soundLevel, musicLevel;
     public GameObject canvas;
 
     public GameScene()
@@ -149,8 +150,8 @@ public class GameScene
         pause.firstSelection = MakeButton("Resume", pause, "Game", pauseManager.ChangePausedState);
         MakeButton("Quit Level", pause, "Level Select", pauseManager.ChangePausedState, levelSelect.QuitLevel).GetComponent<UIAudioItem>().isCancel = true;
 
-        UIInputMenuItem soundInput = Levels("Sound", options, out UILevels soundLevel);
-        UIInputMenuItem musicInput = Levels("Music", options, out UILevels musicLevel);
+        UIInputMenuItem soundInput = Levels("Sound", options, out soundLevel);
+        UIInputMenuItem musicInput = Levels("Music", options, out musicLevel);
         Engine.Set(audioManager, "soundLevel", soundLevel);
         Engine.Set(audioManager, "musicLevel", musicLevel);
         Engine.Set(volume, "scripts", new MonoBehaviour[] { soundInput, musicInput });

@@ -121,6 +121,10 @@ public static class Program
         }
         line += " | winner: " + (GameData.winningPlayer >= 0 ? "player " + (GameData.winningPlayer + 1) : "-");
         line += " | star: " + (StarManager.IsStarActive() ? "shown" : "-");
+        if (scene.soundLevel.gameObject.activeInHierarchy)
+        {
+            line += " | volume: sound " + scene.soundLevel.currentValue + ", music " + scene.musicLevel.currentValue;
+        }
         if (Application.openedURL != null)
         {
             line += " | opened: " + Application.openedURL;

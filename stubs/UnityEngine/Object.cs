@@ -32,6 +32,12 @@ namespace UnityEngine
             return copy;
         }
 
+        // Components on active objects, in the scene's order.
+        public static T[] FindObjectsOfType<T>() where T : Component
+        {
+            return GameObject.scene.Where(go => go.activeInHierarchy).Select(go => go.GetComponent<T>()).Where(c => c != null).ToArray();
+        }
+
         public static void Destroy(Object obj)
         {
             GameObject go = obj as GameObject;
