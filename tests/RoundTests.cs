@@ -87,6 +87,7 @@ public class RoundTests : SceneTest
     public void StarAmountColoursPointsInBothOrdersAndWarnsOnceBeforeTheWin()
     {
         scene.menus.SwitchMenu("Game");
+        Frames(1);
         GameData.playerPoints = new[] { 2, 2 };
         Frames(1);
         Color[] Colours(string name) => Get(name).transform.Cast<Transform>().Select(star => star.GetComponent<Image>().color).ToArray();
