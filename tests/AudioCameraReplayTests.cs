@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Moments;
@@ -115,17 +116,19 @@ public class AudioCameraReplayTests : SceneTest
         scene.menus.SwitchMenu("Results");
         Assert.Equal(RecorderState.Paused, recorder.State);
         RawImage display = Get("Replay View").GetComponent<RawImage>();
-        Texture[] shown = Enumerable.Range(0, 30).Select(i => { Frames(1); return display.texture; }).ToArray();
+        Texture[] shown = Enumerable.Range(0, 31).Select(i => { Frames(1); return display.texture; }).ToArray();
         // 1 s at 15 frames a second, shown in order and again from the first.
         Assert.Equal(15, shown.Distinct().Count());
-        Assert.Equal(shown.Take(15), shown.Skip(15));
+        Assert.Equal(shown.Take(15), shown.Skip(15).Take(15));
 
-        // Flushed when a new recording starts.
+        // Flushed when a new recording starts, and shown from its first frame.
         scene.menus.SwitchMenu("Game");
         Frames(8);
         scene.menus.SwitchMenu("Results");
-        Frames(4);
-        Assert.Equal(2, Enumerable.Range(0, 4).Select(i => { Frames(1); return display.texture; }).Distinct().Count());
+        Frames(1);
+        List<RenderTexture> kept = Field<List<RenderTexture>>(recorder, "frames");
+        Assert.Equal(2, kept.Count);
+        Assert.Same(kept[0], display.texture);
 
         Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "GameTests");
         if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
