@@ -121,9 +121,9 @@ namespace UnityEngine
             copy.transform.SetParent(parent);
             foreach (Component component in components.Where(c => !(c is Transform)))
             {
-                Component field = component.Copy();
-                field.gameObject = copy;
-                copy.components.Add(field);
+                Component copied = component.Copy();
+                copied.gameObject = copy;
+                copy.components.Add(copied);
             }
             foreach (Transform child in transform.children) child.gameObject.Clone(copy.transform);
             return copy;
@@ -159,9 +159,12 @@ namespace UnityEngine
 
         internal virtual void Activate(bool on) { }
 
+        // Field values copied; a copied behaviour wakes and starts anew.
         internal Component Copy()
         {
-            return (Component)MemberwiseClone();
+            Component copy = (Component)MemberwiseClone();
+            if (copy is Behaviour behaviour) behaviour.awoken = behaviour.started = false;
+            return copy;
         }
     }
 
