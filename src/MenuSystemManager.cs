@@ -13,9 +13,10 @@ public class MenuSystemManager : MonoBehaviour
         // The menu active at start is the one shown.
         foreach (Transform child in transform)
         {
-            if (child.gameObject.activeSelf && child.GetComponent<MenuSystemObject>() != null)
+            MenuSystemObject menu = child.GetComponent<MenuSystemObject>();
+            if (menu != null && child.gameObject.activeSelf)
             {
-                currentMenu = child.GetComponent<MenuSystemObject>();
+                currentMenu = menu;
             }
         }
     }
