@@ -175,6 +175,11 @@ public class StarManager : MonoBehaviour
 
         }
         
+        Destroy(playerOneCollectParticleObject);
+        Destroy(playerTwoCollectParticleObject);
+        Destroy(playerOneWinParticleObject);
+        Destroy(playerTwoWinParticleObject);
+        Destroy(starPreviewParticleObject);
         playerOneCollectParticleObject = Instantiate(GameData.PlayerOneCollectParticlePrefab);
         playerTwoCollectParticleObject = Instantiate(GameData.PlayerTwoCollectParticlePrefab);
         collectParticle = playerOneCollectParticleObject.GetComponent<ParticleSystem>();

@@ -38,9 +38,11 @@ public class UIAudioManager : MonoBehaviour
         // SetLevel.
         musicLevel.SetLevel(PlayerPrefs.GetInt("Music Vol", 5));
         soundLevel.SetLevel(PlayerPrefs.GetInt("Sound Vol", 5));
-        // Only OnIncrease is hooked, and it also fires when the level wraps to the minimum.
+        // Both steps, wraps included, set the mixer and save the new level.
         musicLevel.OnIncrease.AddListener(() => { SetVol(musicMixer, musicLevel, "Music Vol"); });
         soundLevel.OnIncrease.AddListener(() => { SetVol(soundMixer, soundLevel, "Sound Vol"); });
+        musicLevel.OnDecrease.AddListener(() => { SetVol(musicMixer, musicLevel, "Music Vol"); });
+        soundLevel.OnDecrease.AddListener(() => { SetVol(soundMixer, soundLevel, "Sound Vol"); });
     }
 
     private void Start()

@@ -56,9 +56,8 @@ public class UIInputMenuItem : MonoBehaviour
                 OnNegativeAxis.Invoke();
             }
 
-            // This extra call can use up the repeat window, so idle also fires while the axis is
-            // held between repeats.
-            if (!CheckMovement())
+            // Idle only inside the deadzone; this check leaves the repeat timer alone.
+            if (Mathf.Abs(player.GetAxisRaw(inputName)) < deadzone)
             {
                 OnIdleAxis.Invoke();
             }

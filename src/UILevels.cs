@@ -84,13 +84,14 @@ public class UILevels : MonoBehaviour
     }
 
     /// <summary>
-    /// Out-of-range targets are ignored; this does not redraw segments or raise events.
+    /// Out-of-range targets are ignored; this redraws segments but raises no events.
     /// </summary>
     public void SetLevel(int targetLevel)
     {
         if(targetLevel >= minLevel && targetLevel <= maxLevel)
         {
             currentValue = targetLevel;
+            UpdateLevels();
         }
     }
 }

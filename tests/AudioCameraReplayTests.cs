@@ -28,6 +28,9 @@ public class AudioCameraReplayTests : SceneTest
         sound.IncreaseLevel();
         Assert.Equal(-32, Volume("soundMixer", "Sound Vol"), 3);
         Assert.Equal(6, PlayerPrefs.GetInt("Sound Vol", 0));
+        sound.DecreaseLevel();
+        Assert.Equal(-40, Volume("soundMixer", "Sound Vol"), 3);
+        Assert.Equal(5, PlayerPrefs.GetInt("Sound Vol", 0));
     }
 
     [Fact]

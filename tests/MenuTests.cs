@@ -87,7 +87,7 @@ public class MenuTests : SceneTest
         Frames(10);
         Assert.Equal(1, positive);
         Frames(4);
-        Assert.Equal(2, positive);
+        Assert.Equal((2, 30), (positive, idle));
         player.SetAxis("Sound", -1);
         Frames(14);
         Assert.Equal(1, negative);
