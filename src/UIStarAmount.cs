@@ -51,9 +51,9 @@ public class UIStarAmount : MonoBehaviour
         ChangeStarColors(reverseOrder);
     }
 
-    void ChangeStarColors(bool isReveresed)
+    void ChangeStarColors(bool isReversed)
     {
-        if(isReveresed == true)
+        if(isReversed == true)
 		{
             // Reversed mode fills from the last star backwards, e.g. 5 stars and 2 points: stars 0
             // to 2 inactive, 3 and 4 active.
