@@ -59,8 +59,8 @@ public class Screenshake : MonoBehaviour
     }
 
     private void ApplyPull() {
-        Vector2 pValue = -currentVector * pullConstant;
-        currentVector = currentVector + pValue;
+        Vector2 pullVector = -currentVector * pullConstant;
+        currentVector = currentVector + pullVector;
     }
 
     private void ApplyDamping() {
@@ -73,15 +73,15 @@ public class Screenshake : MonoBehaviour
         if (curGrindLength > 0)
         {
             curGrindLength -= Time.deltaTime;
-            float temp = curGrindLength;
+            float grindStrength = curGrindLength;
             // Grind strength follows the remaining time but is capped at 0.5 s.
-            if (temp > .5f)
+            if (grindStrength > .5f)
             {
-                temp = .5f;
+                grindStrength = .5f;
             }
             // kickConstant is applied here and again inside AddKick, so grind scales with its
             // square.
-            AddKick(new Vector2(Random.Range(-10, 10), Random.Range(-10, 10)), .45f * kickConstant * temp);
+            AddKick(new Vector2(Random.Range(-10, 10), Random.Range(-10, 10)), .45f * kickConstant * grindStrength);
         }
     }
 
